@@ -1,0 +1,8 @@
+namespace PrefabEvolution
+{
+    [System.Serializable]
+    public class BaseExposedData
+    {
+        public int Id;
+    }
+}
