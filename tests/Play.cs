@@ -15,6 +15,7 @@ static class Play
     public static void Home(RuntimePlatform platform = RuntimePlatform.WindowsEditor)
     {
         PlayerPrefs.DeleteAll();
+        UnityEngine.Random.InitState(1);
         Host.Start(platform);
     }
 

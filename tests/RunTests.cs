@@ -24,16 +24,23 @@ public class RunTests
         Host.Wait(0.5f);
         Assert.Equal(x, player.transform.position.x);
 
+        Rigidbody2D body = player.GetComponent<Rigidbody2D>();
+        Host.Run("press Space");
+        Host.Wait(0.02f);
+        Assert.True(body.velocity.y > 0);
         Host.Run("down Space");
         Host.Wait(0.3f);
         Host.Run("up Space");
         Assert.True(player.transform.position.y > 0);
-        while (player.GetComponent<Rigidbody2D>().velocity.y >= 0)
+        // Falling with ground within the ray's reach: no jump.
+        while (body.velocity.y >= 0 || player.transform.position.y > 1)
         {
             Host.Wait(0.02f);
         }
+        float falling = body.velocity.y;
         Host.Run("press Space");
-        Assert.True(player.GetComponent<Rigidbody2D>().velocity.y < 0);
+        Host.Wait(0.02f);
+        Assert.True(body.velocity.y < falling);
 
         player.transform.position = new Vector3(-3, -0.5f, 0);
         Host.Wait(0.02f);
@@ -169,12 +176,13 @@ public class RunTests
     public void AnEnemyTouchedWhileBlinkingVanishes()
     {
         Player player = Play.Game(0, 0, 2);
+        GameObject enemy = Object.FindObjectOfType<Enemy>().gameObject;
         Play.WalkToDeath(player);
         Host.Wait(1.02f);
         Host.Run("click ReviveButton");
         Host.Wait(2);
         Assert.True(player.gameObject.activeSelf);
-        Assert.Null(Object.FindObjectOfType<Enemy>());
+        Assert.False(enemy.activeSelf);
     }
 
     [Theory]
