@@ -90,11 +90,13 @@ namespace UnityEngine
             Tick("Update");
             RunRoutines();
             Microphone.Record(Time.deltaTime);
-            foreach (Object obj in pendingDestroy.ToArray())
+            // A Destroy asked for while these are destroyed waits for the next frame's end.
+            Object[] due = pendingDestroy.ToArray();
+            pendingDestroy.Clear();
+            foreach (Object obj in due)
             {
                 DestroyNow(obj);
             }
-            pendingDestroy.Clear();
             if (SceneManager.pending != null)
             {
                 LoadScene();
