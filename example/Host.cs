@@ -123,7 +123,7 @@ public static class Host
         }
         foreach (Button button in Object.FindObjectsOfType<Button>())
         {
-            Console.WriteLine("Button " + button.name);
+            Console.WriteLine("Button " + button.name + (button.transform.lossyScale.Equals(Vector3.zero) ? " (hidden)" : ""));
         }
         foreach (InputField field in Object.FindObjectsOfType<InputField>())
         {

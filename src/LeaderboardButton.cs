@@ -10,7 +10,8 @@ public class LeaderboardButton : MonoBehaviour {
 		});
 	}
 
+	// Hidden by a zero scale, not by SetActive, so that Update goes on running and shows it again.
 	void Update() {
-		gameObject.SetActive(TaoLu.IsEnabled());
+		transform.localScale = TaoLu.IsEnabled() ? Vector3.one : Vector3.zero;
 	}
 }

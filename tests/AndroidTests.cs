@@ -81,7 +81,7 @@ public class AndroidTests
         });
         Assert.Contains("Analytics: TaoLu Task rate 0", output);
         Assert.DoesNotContain("Android:", output);
-        Assert.Null(GameObject.Find("LeaderboardButton"));
+        Assert.Equal(Vector3.zero, GameObject.Find("LeaderboardButton").transform.localScale);
     }
 
     [Fact]
@@ -92,6 +92,12 @@ public class AndroidTests
         try
         {
             Assert.Contains("NullReferenceException", Play.Output(() => Host.Run("click RateButton")));
+            Transform leaderboard = GameObject.Find("LeaderboardButton").transform;
+            Assert.Equal(Vector3.zero, leaderboard.localScale);
+            AndroidActivity.current = new AndroidActivity();
+            Host.Wait(0.02f);
+            Assert.Equal(Vector3.one, leaderboard.localScale);
+            AndroidActivity.current = null;
             Host.Run("click PlayButton");
             Assert.NotNull(Object.FindObjectOfType<Player>());
         }
