@@ -30,6 +30,7 @@ public class MapController : MonoBehaviour
     public CreateMapEvent onCreateMap;
     public RecycleMapEvent onRecycleMap;
     private Vector3 lastCameraPos;
+    private Vector3 parallaxPos;
 
     /// <summary>
     /// The result runs from randomMinIndex up to mapPrefabs.Length - 1, because the int overload of
@@ -57,6 +58,7 @@ public class MapController : MonoBehaviour
     {
         currentMap = CreateMap();
         lastCameraPos = Camera.main.transform.position;
+        parallaxPos = transform.position;
     }
 
     protected virtual void OnUpdate()
@@ -87,11 +89,11 @@ public class MapController : MonoBehaviour
     {
         // Only the x and y of the camera delta are kept, because it is cast to Vector2.
         Vector2 deltaPos = Camera.main.transform.position - lastCameraPos;
+        parallaxPos += deltaPos.ToV3() * parallax;
         if (smooth > 0)
         {
-            // With smoothing, the layer eases toward the scaled delta of this frame, not toward an
-            // accumulated offset.
-            transform.position = Vector3.Lerp(transform.position, deltaPos.ToV3() * parallax, smooth * Time.deltaTime);
+            // With smoothing, the layer eases toward the offset accumulated over all frames.
+            transform.position = Vector3.Lerp(transform.position, parallaxPos, smooth * Time.deltaTime);
         }
         else
         {

@@ -89,6 +89,12 @@ public class RunTests
         Host.Run("down D");
         Host.Wait(1);
         Assert.Equal(Camera.main.transform.position.x * 0.5f, maps.transform.position.x, 3);
+
+        maps.smooth = 5;
+        Host.Wait(1);
+        Host.Run("up D");
+        Host.Wait(2);
+        Assert.Equal(Camera.main.transform.position.x * 0.5f, maps.transform.position.x, 1);
     }
 
     [Fact]
