@@ -4,12 +4,21 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Ignores x and y and returns -1, 0 or 1 at random, so sorting with it shuffles the items.
+/// Gives each item a random key the first time it is compared and orders by the keys, so sorting
+/// with a new comparer shuffles the items evenly. Equal items share a key and stay side by side.
 /// </summary>
 public class RandomComparer<T> : IComparer<T> {
-  static readonly int[] vs = {-1, 0, 1};
+  readonly Dictionary<T, float> keys = new Dictionary<T, float>();
 
   public int Compare(T x, T y) {
-    return vs[UnityEngine.Random.Range(0, vs.Length)];
+    return Key(x).CompareTo(Key(y));
+  }
+
+  float Key(T item) {
+    float key;
+    if (!keys.TryGetValue(item, out key)) {
+      key = keys[item] = UnityEngine.Random.Range(0f, 1f);
+    }
+    return key;
   }
 }

@@ -75,15 +75,17 @@ public class HelperTests
     }
 
     [Fact]
-    public void RandomComparerAnswersMinusOneZeroOrOne()
+    public void RandomComparerIsConsistentSoSortingShufflesEvenly()
     {
-        var comparer = new RandomComparer<int>();
-        var answers = new HashSet<int>();
-        for (int i = 0; i < 100; i++)
+        Random.InitState(1);
+        int firstStaysFirst = 0;
+        for (int i = 0; i < 1000; i++)
         {
-            answers.Add(comparer.Compare(1, 1));
+            var list = new List<int> { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
+            list.Sort(new RandomComparer<int>());
+            firstStaysFirst += list[0] == 0 ? 1 : 0;
         }
-        Assert.Equal(new HashSet<int> { -1, 0, 1 }, answers);
+        Assert.InRange(firstStaysFirst, 50, 150);
     }
 
     [Fact]
