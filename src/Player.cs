@@ -138,7 +138,7 @@ public class Player : MonoBehaviour
             if (reviveFadeCount > 0)
             {
                 collision.gameObject.SetActive(false);
-                GameObject effect = Instantiate(dieEffect) as GameObject;
+                GameObject effect = Instantiate(dieEffect);
                 effect.transform.position = collision.transform.position;
             }
             else
@@ -166,7 +166,7 @@ public class Player : MonoBehaviour
         move = false;
         jump = false;
         gameObject.SetActive(false);
-        GameObject effect = Instantiate(dieEffect) as GameObject;
+        GameObject effect = Instantiate(dieEffect);
         effect.transform.position = transform.position;
 
         GameController.GetInstance().GameOver(1);
@@ -176,13 +176,13 @@ public class Player : MonoBehaviour
     {
         // The player respawns above the last block seen. If the block is higher than the last
         // position, the player is lifted by the ray length.
-        float offsetX = lastBlock.position.x;
-        float offsetY = lastPosition.y;
-        if (lastBlock.position.y > offsetY)
+        float reviveX = lastBlock.position.x;
+        float reviveY = lastPosition.y;
+        if (lastBlock.position.y > reviveY)
         {
-            offsetY += jumpCheckDistance;
+            reviveY += jumpCheckDistance;
         }
-        transform.position = new Vector3(offsetX, offsetY, 0);
+        transform.position = new Vector3(reviveX, reviveY, 0);
         gameObject.SetActive(true);
         reviveFadeCount = maxReviveFadeCount;
         transform.GetChild(0).gameObject.SetActive(false);
