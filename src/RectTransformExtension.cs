@@ -20,25 +20,25 @@ public static class RectTransformExtension
       canvas = rectTransform.GetComponentInParent<Canvas>();
     }
     // get RectTransform world rect using the worldcorners
-    var s = new Vector3[4];
-    var v = new Vector3[2];
-    // Corner order is bottom-left, top-left, top-right, bottom-right; s[1] and s[3] are the
-    // opposite top-left and bottom-right corners.
-    rectTransform.GetWorldCorners(s);
+    var worldCorners = new Vector3[4];
+    var screenCorners = new Vector3[2];
+    // Corner order is bottom-left, top-left, top-right, bottom-right; worldCorners[1] and
+    // worldCorners[3] are the opposite top-left and bottom-right corners.
+    rectTransform.GetWorldCorners(worldCorners);
     if (canvas.renderMode == RenderMode.ScreenSpaceCamera || canvas.renderMode == RenderMode.WorldSpace) {
-      v[0] = RectTransformUtility.WorldToScreenPoint(canvas.worldCamera, s[1]);
-      v[1] = RectTransformUtility.WorldToScreenPoint(canvas.worldCamera, s[3]);
+      screenCorners[0] = RectTransformUtility.WorldToScreenPoint(canvas.worldCamera, worldCorners[1]);
+      screenCorners[1] = RectTransformUtility.WorldToScreenPoint(canvas.worldCamera, worldCorners[3]);
     } else {
       // Overlay canvases are already in screen space, so no camera is passed.
-      v[0] = RectTransformUtility.WorldToScreenPoint(null, s[1]);
-      v[1] = RectTransformUtility.WorldToScreenPoint(null, s[3]);
+      screenCorners[0] = RectTransformUtility.WorldToScreenPoint(null, worldCorners[1]);
+      screenCorners[1] = RectTransformUtility.WorldToScreenPoint(null, worldCorners[3]);
     }
     
     // Flips y to count down from the top, making top-left the origin and the size positive.
-    v[0].y = Screen.height - v[0].y;
-    v[1].y = Screen.height - v[1].y;
+    screenCorners[0].y = Screen.height - screenCorners[0].y;
+    screenCorners[1].y = Screen.height - screenCorners[1].y;
    
-    return new Rect(v[0], v[1] - v[0]);
+    return new Rect(screenCorners[0], screenCorners[1] - screenCorners[0]);
   }
 
   /// <summary>
