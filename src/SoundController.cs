@@ -89,7 +89,7 @@ public class SoundController : MonoBehaviour
         Microphone.End(null);
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         StopRecord();
     }
