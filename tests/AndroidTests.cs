@@ -3,7 +3,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 5 and 12: voice control and the Android side through TaoLu.
+/// Voice control and the Android side through TaoLu.
 /// </summary>
 public class AndroidTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 14: the helpers that other code calls, on the stand-in's types.
+/// The helpers that other code calls, on the stand-in's types.
 /// </summary>
 public class HelperTests
 {

@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 1, 2, 3, 11 and 13: start, Home, play, GameManager's rules, panels and localization.
+/// Start, Home, play, GameManager's rules, panels and localization.
 /// </summary>
 public class MenuTests
 {

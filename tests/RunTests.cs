@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 4 to 10: the run in the Game scene, on the editor platform.
+/// The run in the Game scene, on the editor platform.
 /// </summary>
 public class RunTests
 {
