@@ -1,6 +1,6 @@
 // Stand-in for Unity's Android bridge (AndroidJavaObject, AndroidJavaClass) and for the app's
 // Android activity behind it (tasks, ads, leaderboard, share). Each activity method prints what it
-// was asked; the answers are those of DESIGN.md: TaoLu on, no video ad loaded, channel stand-in.
+// was asked; it answers TaoLu on, no video ad loaded, channel stand-in.
 using System;
 using System.Reflection;
 
